@@ -28,10 +28,8 @@ namespace ZenroVex
 
         protected override void CopyStateData(string fromId, string toId)
         {
-            if (rect == null) { rect = (RectTransform)transform; }
-            // The live parent is saved into the current state before base copies between fromId
-            // and toId.
-            rectTransformStates[GetStateIndex(CurrentStateId)].Parent = rect.parent;
+            // The parent is copied between fromId and toId with the rest of the state.
+            rectTransformStates[GetStateIndex(toId)].Parent = rectTransformStates[GetStateIndex(fromId)].Parent;
             base.CopyStateData(fromId, toId);
         }
     }
