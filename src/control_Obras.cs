@@ -355,8 +355,7 @@ public class control_Obras : MonoBehaviour
                 // 0 up to 30 before the cast drops the fraction.
                 temp.ID = (int)(Random.Range(0f, listaActividades[idx].asignados.Count + 1f) * 10f);
                 // On a clash with an existing entry ID a new value is drawn and the scan restarts.
-                // Setting j to 0 and then letting the loop increment means the next pass starts at
-                // index 1, so entry 0 is not rechecked after a redraw.
+                // Setting j to -1 lets the loop increment start the next pass at entry 0.
                 for (int j = 0; j < listaActividades[idx].asignados.Count; j++)
                 {
                     if (temp.ID == listaActividades[idx].asignados[j].ID)
@@ -365,7 +364,7 @@ public class control_Obras : MonoBehaviour
                         // 0, 10, 20 and so on up to 10 times the count, unlike the first draw,
                         // which can land between multiples.
                         temp.ID = (int)Random.Range(0f, listaActividades[idx].asignados.Count + 1f)*10;
-                        j = 0;
+                        j = -1;
                     }
                 }
                 listaActividades[idx].asignados.Add(temp);
@@ -608,9 +607,8 @@ public class control_Obras : MonoBehaviour
                          "\"id_comentario\":\"" + listaReportes[i].objeto.GetComponent<controlComentario>().id_comentary + "\"," +
                          "\"Usuarios\": {";
 
-                // Workers are written as an object keyed "1", "2" and so on. The closing brace is
-                // added only by the last worker, so a report with an empty worker list leaves the
-                // "Usuarios" object unclosed.
+                // Workers are written as an object keyed "1", "2" and so on. The object is closed
+                // after the loop, so a report with an empty worker list writes "Usuarios": {}.
                 for (int j = 0; j < listaReportes[i].ID_trabajadores.Count; j++)
                 {
                     if (j < listaReportes[i].ID_trabajadores.Count - 1)
@@ -621,10 +619,10 @@ public class control_Obras : MonoBehaviour
                     else
                     {
                         values += "\"" + (j + 1) + "\":\"" + listaReportes[i].ID_trabajadores[j] + "\"";
-                        values += "}";
                     }
 
                 }
+                values += "}";
 
                 if (i < listaReportes.Count - 1)
                 {
