@@ -80,7 +80,7 @@ namespace UnityEngine
         // Edit mode runs only [ExecuteInEditMode] scripts.
         static bool Runs(MonoBehaviour b)
         {
-            return b == null ? false : b.enabled && b.gameObject.activeInHierarchy
+            return b == null ? false : b.gameObject.activeInHierarchy
                 && (Application.isPlaying || b.GetType().IsDefined(typeof(ExecuteInEditMode), true));
         }
 
@@ -128,47 +128,33 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> pila = new Stack<IEnumerator>();
+        readonly IEnumerator rutina;
         int frame;
         float hasta;
         AsyncOperation operacion;
-        Coroutine otra;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            pila.Push(routine);
+            rutina = routine;
         }
-
-        internal bool Done { get { return pila.Count == 0; } }
 
         internal bool Ready()
         {
             if (owner == null || !owner.gameObject.activeInHierarchy) { Engine.coroutines.Remove(this); return false; }
-            return Time.frameCount > frame && Time.time >= hasta && (operacion == null || operacion.isDone) && (otra == null || otra.Done);
+            return Time.frameCount > frame && Time.time >= hasta && (operacion == null || operacion.isDone);
         }
 
         // Runs to the next yield and notes what it waits for.
         internal void Step()
         {
             frame = Time.frameCount;
-            hasta = 0;
-            operacion = null;
-            otra = null;
-            while (pila.Count > 0)
-            {
-                bool sigue;
-                try { sigue = pila.Peek().MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); pila.Clear(); break; }
-                if (!sigue) { pila.Pop(); continue; }
-                object actual = pila.Peek().Current;
-                if (actual is IEnumerator anidada) { pila.Push(anidada); continue; }
-                if (actual is WaitForSeconds espera) hasta = Time.time + espera.seconds;
-                operacion = actual as AsyncOperation;
-                otra = actual as Coroutine;
-                return;
-            }
-            Engine.coroutines.Remove(this);
+            bool sigue;
+            try { sigue = rutina.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); sigue = false; }
+            if (!sigue) { Engine.coroutines.Remove(this); return; }
+            hasta = rutina.Current is WaitForSeconds espera ? Time.time + espera.seconds : 0;
+            operacion = rutina.Current as AsyncOperation;
         }
     }
 }

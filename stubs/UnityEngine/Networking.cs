@@ -30,7 +30,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { return task.IsCompleted; } }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -87,7 +87,5 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
         }
-
-        public void Dispose() { }
     }
 }

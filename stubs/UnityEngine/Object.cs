@@ -211,10 +211,7 @@ namespace UnityEngine
         public Vector2 sizeDelta = new Vector2(100, 100);
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {

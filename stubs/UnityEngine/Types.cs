@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x, y, z); }
     }
@@ -59,7 +58,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine("Log: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
