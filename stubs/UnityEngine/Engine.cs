@@ -29,8 +29,7 @@ namespace UnityEngine
         {
             if (pendingScene != null) Load();
             var vivos = AllObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in vivos)
-                if (Runs(b) && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
+            vivos.ForEach(Despertar);
             foreach (MonoBehaviour b in vivos)
                 if (Runs(b) && !b.started) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in vivos)
@@ -88,8 +87,13 @@ namespace UnityEngine
         internal static void Awaken(GameObject go)
         {
             if (suspendAwake > 0 || !go.activeInHierarchy) return;
-            foreach (MonoBehaviour b in Tree(go).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-                if (Runs(b) && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
+            Tree(go).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().ForEach(Despertar);
+        }
+
+        // Awake once, when the script may run (also after a switch from edit mode to play).
+        static void Despertar(MonoBehaviour b)
+        {
+            if (Runs(b) && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
         }
 
         /// <summary>Calls a message by name, as Unity does, on any access level; errors are logged.</summary>
