@@ -83,7 +83,7 @@ public static class Comandos
         {
             actual = parte.StartsWith("#") ? nivel[int.Parse(parte.Substring(1))] : nivel.FirstOrDefault(t => t.name == parte);
             if (actual == null) throw new ArgumentException("no object " + parte + " in " + ruta);
-            nivel = Enumerable.Range(0, actual.childCount).Select(actual.GetChild).ToList();
+            nivel = actual.children;
         }
         return actual.gameObject;
     }
@@ -138,8 +138,7 @@ public static class Comandos
         foreach (Component c in t.gameObject.components)
             texto.Append(Describir(c));
         texto.AppendLine();
-        var hijos = Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList();
-        for (int i = 0; i < hijos.Count; i++) Mostrar(hijos[i], ruta + "/" + Segmento(hijos, i), texto);
+        for (int i = 0; i < t.children.Count; i++) Mostrar(t.children[i], ruta + "/" + Segmento(t.children, i), texto);
     }
 
     // The name where it is unique among its siblings, else "#N".
