@@ -335,10 +335,10 @@ public class control_Obras : MonoBehaviour
 
             int valor;
              // A non-numeric or empty entry makes TryParse set valor to 0, so it is rejected the
-             // same way as an entered zero. Negative numbers pass this check.
+             // same way as an entered zero or a negative number.
              int.TryParse(asignar_valor.text,out valor);
 
-            if (valor==0)
+            if (valor<=0)
             {
                 asignar_notificacíon.text = "Ingresa un valor mayor a 0";
 
@@ -593,8 +593,8 @@ public class control_Obras : MonoBehaviour
         {
             var date = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 
-            // The JSON is built by string concatenation. Values are put in without escaping, so a
-            // quote in a comment changes the document's structure.
+            // The JSON is built by string concatenation. The comment is the only free text, so its
+            // backslashes, quotes and line breaks are escaped.
             string values = "{\"token\":\""+PlayerPrefs.GetString("token")+ "\",\"fecha_app\": \"" + date + "\",\"Actividades\": [";
 
             for (int i = 0; i < listaReportes.Count; i++)
@@ -603,7 +603,8 @@ public class control_Obras : MonoBehaviour
                 values += "{" +
                          "\"id_actividad\": \"" + listaReportes[i].ID + "\"," +
                          "\"valor\": \"" + listaReportes[i].avance + "\"," +
-                         "\"comentario\":\"" + listaReportes[i].objeto.GetComponent<controlComentario>().cometary + "\"," +
+                         "\"comentario\":\"" + new StringBuilder(listaReportes[i].objeto.GetComponent<controlComentario>().cometary)
+                             .Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t") + "\"," +
                          "\"id_comentario\":\"" + listaReportes[i].objeto.GetComponent<controlComentario>().id_comentary + "\"," +
                          "\"Usuarios\": {";
 

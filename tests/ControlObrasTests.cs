@@ -36,4 +36,20 @@ public class ControlObrasTests : Sesion
         string guardado = File.ReadAllText(Assert.Single(Directory.GetFiles(Reportes, UnityEngine.PlayerPrefs.GetString("token") + "-*")));
         Assert.Contains("\"Usuarios\": {}", guardado);
     }
+
+    [Fact]
+    public void A_comment_with_quotes_and_a_backslash_is_sent_as_that_text()
+    {
+        Entrar();
+        string archivo = Path.Combine(UnityEngine.Application.persistentDataPath, "12.345.678-5");
+        File.WriteAllText(archivo, File.ReadAllText(archivo).Replace("\"Lluvia\"", "\"Lluvia \\\"fuerte\\\" \\\\ sur\""));
+        Cmd("click Canvas/Sesion/Recargar", "click Canvas/Obras/Lista/Contenido/#1", "click Canvas/Obras/Continuar");
+        Asignar("Moldaje muros", "12", "juan");
+        Click(Filas()[0].transform.Find("Comentar").gameObject);
+
+        Cmd("click Canvas/Comentarios/Lista/Lluvia \"fuerte\" \\ sur", "click Canvas/Resumen/Enviar");
+
+        string guardado = File.ReadAllText(Assert.Single(Directory.GetFiles(Reportes, UnityEngine.PlayerPrefs.GetString("token") + "-*")));
+        Assert.Equal("Lluvia \"fuerte\" \\ sur", (string)System.Text.Json.Nodes.JsonNode.Parse(guardado)["Actividades"][0]["comentario"]);
+    }
 }
