@@ -311,9 +311,9 @@ public class control_Obras : MonoBehaviour
                 }
                 try
                 {
-                    // The amount saved as avance comes from the panel's Boton01 input, not from
-                    // asignar_valor, which only gates the zero check above. An unparsable entry
-                    // turns into 0 instead of throwing.
+                    // The amount saved as avance comes from the panel's Boton01 input. An
+                    // unparsable entry turns into 0 instead of throwing, and the zero check below
+                    // refuses it like a zero in asignar_valor.
                     cantidadTrabajadores = int.Parse(panelAsignar.GetComponent<objetos_asignar>().Boton01.GetComponent<InputField>().text);
                 }
                 catch
@@ -335,10 +335,10 @@ public class control_Obras : MonoBehaviour
 
             int valor;
              // A non-numeric or empty entry makes TryParse set valor to 0, so it is rejected the
-             // same way as an entered zero or a negative number.
+             // same way as an entered zero or a negative number; so is such an amount in Boton01.
              int.TryParse(asignar_valor.text,out valor);
 
-            if (valor<=0)
+            if (valor<=0 || cantidadTrabajadores<=0)
             {
                 asignar_notificacíon.text = "Ingresa un valor mayor a 0";
 
