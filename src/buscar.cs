@@ -85,9 +85,9 @@ public class buscar : MonoBehaviour
         for (int i = 0; i< obras.listaObras.Count; i++)
         {
             // Only the first Text child is compared, lower-cased on both sides.
-            string son =  obras.listaObras[i].objeto.GetComponentInChildren<Text>().text.ToLower();
+            string nombre =  obras.listaObras[i].objeto.GetComponentInChildren<Text>().text.ToLower();
 
-            if(son.StartsWith(inputObras.text.ToLower()) == true)
+            if(nombre.StartsWith(inputObras.text.ToLower()) == true)
             {
                 obras.listaObras[i].objeto.SetActive(true);
             }
@@ -121,12 +121,12 @@ public class buscar : MonoBehaviour
         {
             // Matches on either of the two texts under the row's first child. The hierarchy must
             // keep that shape.
-            string son = obras.listaActividades[i].objeto.transform.GetChild(0).GetChild(0).GetComponent<Text>().text.ToLower();
-            string son2 = obras.listaActividades[i].objeto.transform.GetChild(0).GetChild(1).GetComponent<Text>().text.ToLower();
+            string nombre = obras.listaActividades[i].objeto.transform.GetChild(0).GetChild(0).GetComponent<Text>().text.ToLower();
+            string codigo = obras.listaActividades[i].objeto.transform.GetChild(0).GetChild(1).GetComponent<Text>().text.ToLower();
             // Tasks not in use are skipped and keep whatever visibility they already had.
             if (obras.listaActividades[i].enUso == true)
             {
-                if (son.StartsWith(inputActividades.text.ToLower()) == true || son2.StartsWith(inputActividades.text.ToLower()) == true)
+                if (nombre.StartsWith(inputActividades.text.ToLower()) == true || codigo.StartsWith(inputActividades.text.ToLower()) == true)
                 {
                     obras.listaActividades[i].objeto.SetActive(true);
                 }
@@ -170,12 +170,12 @@ public class buscar : MonoBehaviour
 
             for (int i = 0; i < obras.listaTrabajadoresEx.Count; i++)
             {
-                string son = obras.listaTrabajadoresEx[i].objeto.GetComponent<objetos_asignar>().nombre.text.ToLower();
-                string son2 = obras.listaTrabajadoresEx[i].objeto.GetComponent<objetos_asignar>().codigo.text.ToLower();
+                string nombre = obras.listaTrabajadoresEx[i].objeto.GetComponent<objetos_asignar>().nombre.text.ToLower();
+                string codigo = obras.listaTrabajadoresEx[i].objeto.GetComponent<objetos_asignar>().codigo.text.ToLower();
 
                 // Dots and dashes are stripped from both the ID and the input, so "12345678-9" and
                 // "12.345.678-9" find the same worker.
-                string rut = son2.Replace(".", string.Empty);
+                string rut = codigo.Replace(".", string.Empty);
                 rut = rut.Replace("-", string.Empty);
 
                 string inputT = inputTrabajadores.text.ToLower().Replace(".", string.Empty);
@@ -183,7 +183,7 @@ public class buscar : MonoBehaviour
 
                 // The raw comparisons still let a prefix typed with punctuation match the
                 // formatted ID.
-                if (son.StartsWith(inputTrabajadores.text.ToLower()) == true || son2.StartsWith(inputTrabajadores.text.ToLower()) == true || rut.StartsWith(inputT) == true)
+                if (nombre.StartsWith(inputTrabajadores.text.ToLower()) == true || codigo.StartsWith(inputTrabajadores.text.ToLower()) == true || rut.StartsWith(inputT) == true)
                    {
                     // Workers already in use stay hidden even when they match.
                     if (obras.listaTrabajadoresEx[i].objeto.GetComponent<objetos_asignar>().usando == false)
