@@ -153,21 +153,21 @@ public class control_Obras : MonoBehaviour
             {
                 GameObject gObjAct= Instantiate(objetoActividad, contenedorActividades);
                 listaActividades.Add(new ID_Actividades(datos.Obra[i].Actividad[j].id, gObjAct));
-                var int_lista = listaActividades.Count - 1;
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().nombre.text= datos.Obra[i].Actividad[j].nombre;
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().codigo.text = datos.Obra[i].Actividad[j].codigo_actividad;
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().rendimento_ideal.text = datos.Obra[i].Actividad[j].rendimiento.ToString()+" "+ datos.Obra[i].Actividad[j].unidadmedida;
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().unidad_de_medida = datos.Obra[i].Actividad[j].unidadmedida;
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().rendimiento = datos.Obra[i].Actividad[j].rendimiento;
+                var idx = listaActividades.Count - 1;
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().nombre.text= datos.Obra[i].Actividad[j].nombre;
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().codigo.text = datos.Obra[i].Actividad[j].codigo_actividad;
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().rendimento_ideal.text = datos.Obra[i].Actividad[j].rendimiento.ToString()+" "+ datos.Obra[i].Actividad[j].unidadmedida;
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().unidad_de_medida = datos.Obra[i].Actividad[j].unidadmedida;
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().rendimiento = datos.Obra[i].Actividad[j].rendimiento;
 
-                var id_lista = listaActividades[int_lista].ID;
+                var id_lista = listaActividades[idx].ID;
                 var info_lista = new infoActividad();
                 // This replaces the freshly built infoActividad with a reference to the loaded
                 // data, so the listener sees the same object that datos holds.
                 info_lista = datos.Obra[i].Actividad[j];
                 // The ID and info are copied into locals declared inside the loop so that each
                 // listener captures its own values instead of the shared loop variables.
-                listaActividades[int_lista].objeto.GetComponent<objetos_asignar>().asignar.onClick.AddListener(delegate { boton_asignar(id_lista, info_lista); });
+                listaActividades[idx].objeto.GetComponent<objetos_asignar>().asignar.onClick.AddListener(delegate { boton_asignar(id_lista, info_lista); });
             }
         }
         for (int i = 0; i < listaObras.Count; i++)
@@ -297,7 +297,7 @@ public class control_Obras : MonoBehaviour
         int idx = -1;
         var lista = new List<int>();
 
-        var cantidadTrabajadores = 0;
+        var cantidad = 0;
         for (int i=0;i<listaActividades.Count;i++)
         {
             if (listaActividades[i].ID==id)
@@ -314,11 +314,11 @@ public class control_Obras : MonoBehaviour
                     // The amount saved as avance comes from the panel's Boton01 input. An
                     // unparsable entry turns into 0 instead of throwing, and the zero check below
                     // refuses it like a zero in asignar_valor.
-                    cantidadTrabajadores = int.Parse(panelAsignar.GetComponent<objetos_asignar>().Boton01.GetComponent<InputField>().text);
+                    cantidad = int.Parse(panelAsignar.GetComponent<objetos_asignar>().Boton01.GetComponent<InputField>().text);
                 }
                 catch
                 {
-                    cantidadTrabajadores = 0;
+                    cantidad = 0;
                 }
 
                 idx = i;
@@ -338,7 +338,7 @@ public class control_Obras : MonoBehaviour
              // same way as an entered zero or a negative number; so is such an amount in Boton01.
              int.TryParse(asignar_valor.text,out valor);
 
-            if (valor<=0 || cantidadTrabajadores<=0)
+            if (valor<=0 || cantidad<=0)
             {
                 asignar_notificacíon.text = "Ingresa un valor mayor a 0";
 
@@ -349,7 +349,7 @@ public class control_Obras : MonoBehaviour
                 asignar_notificacíon.text = string.Empty;
                 actividadAsignada temp = new actividadAsignada();
                 temp.ID_trabajadores = lista;
-                temp.avance = cantidadTrabajadores;
+                temp.avance = cantidad;
                 // Picks a multiple of 10 between 0 and 10 times the current count of assigned
                 // entries. Example: with 2 entries, Random.Range(0, 3) times 10 gives a value from
                 // 0 up to 30 before the cast drops the fraction.
@@ -499,9 +499,9 @@ public class control_Obras : MonoBehaviour
 
                     // These values are copied to locals so the delete listener keeps this report's
                     // activity ID and entry ID.
-                    var new_var = listaReportes[idx].ID;
-                    var new_var2 = listaReportes[idx].ID_actividad;
-                    listaReportes[idx].objeto.GetComponent<objetos_asignar>().borrar.onClick.AddListener(delegate { borrar_reporte(new_var, new_var2); });
+                    var id = listaReportes[idx].ID;
+                    var idActividad = listaReportes[idx].ID_actividad;
+                    listaReportes[idx].objeto.GetComponent<objetos_asignar>().borrar.onClick.AddListener(delegate { borrar_reporte(id, idActividad); });
 
                     if (listaReportes[idx].objeto.GetComponent<objetos_asignar>().Boton01.GetComponent<Text>()!= null)
                     {
