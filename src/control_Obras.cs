@@ -161,10 +161,7 @@ public class control_Obras : MonoBehaviour
                 listaActividades[idx].objeto.GetComponent<objetos_asignar>().rendimiento = datos.Obra[i].Actividad[j].rendimiento;
 
                 var id_lista = listaActividades[idx].ID;
-                var info_lista = new infoActividad();
-                // This replaces the freshly built infoActividad with a reference to the loaded
-                // data, so the listener sees the same object that datos holds.
-                info_lista = datos.Obra[i].Actividad[j];
+                var info_lista = datos.Obra[i].Actividad[j];
                 // The ID and info are copied into locals declared inside the loop so that each
                 // listener captures its own values instead of the shared loop variables.
                 listaActividades[idx].objeto.GetComponent<objetos_asignar>().asignar.onClick.AddListener(delegate { boton_asignar(id_lista, info_lista); });
