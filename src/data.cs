@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-//Serializables 1
-
 [System.Serializable]
 public class infoObra
 {
@@ -27,8 +25,6 @@ public class infoActividad
     public string codigo_actividad;
     public int rendimiento;
 }
-
-// Serializables 2
 
 [System.Serializable]
 public class trabajador
